@@ -1,0 +1,10 @@
+namespace Device.Zoom
+{
+    /// <summary>
+    /// The direction of a call log entry.
+    /// </summary>
+    public static class ZoomApiCallLogTypes
+    {
+        public const string Outgoing = "outbound";
+    }
+}
