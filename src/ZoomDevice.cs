@@ -135,7 +135,7 @@ namespace Device.Zoom
                             async oldToken =>
                                 await OAuthFlow
                                     .RefreshTokenFromPreferences(ZoomProvider.GetOAuthParams(), BrandingKeys.PrefZoomConfigPath),
-                            "https://api.zoom.us/v2/",
+                            X.ApiUrl,
                             HttpClientFactory.Default.CreateHttpClient(CreateHttpClientHandler)
                         );
 
