@@ -259,6 +259,7 @@ namespace Device.Zoom
                 { ZoomEventCallTypes.CallMissed, CallState.End },
                 { ZoomEventCallTypes.CallCancelled, CallState.End },
                 { ZoomEventCallTypes.Connecting, CallState.Connected },
+                { ZoomEventCallTypes.Answered, CallState.Connected },
                 { ZoomEventCallTypes.CallRinging, CallState.Dialing },
                 { ZoomEventCallTypes.CallTerminated, CallState.End },
                 { ZoomEventCallTypes.CallHold, CallState.Held },
@@ -439,7 +440,7 @@ namespace Device.Zoom
                         : CallDirection.Inbound,
                     StartTimeUtc = dto.DateTime.UtcDateTime,
                     IsAnswered = dto.Duration > 0,
-                    Duration = TimeSpan.FromMilliseconds(dto.Duration),
+                    Duration = TimeSpan.FromSeconds(dto.Duration),
                 };
         }
 

@@ -24,8 +24,9 @@ namespace Device.Zoom.Client
         public delegate void OnMessageDelegate(object obj);
 
         /// <summary>
-        /// Event names match regardless of case; call events become phone event objects, while
-        /// status and settings changes become user event objects.
+        /// Event names match regardless of case; call events become phone event objects, the call
+        /// log event a call log event object, while status and settings changes become user event
+        /// objects.
         /// </summary>
         private static readonly Dictionary<string, Type> Map =
             new(StringComparer.OrdinalIgnoreCase)
@@ -38,7 +39,7 @@ namespace Device.Zoom.Client
                 { X.CallReceived, typeof(PhoneEventDto) },
                 { X.IncomingCallEnded, typeof(PhoneEventDto) },
                 { X.CallEnded, typeof(PhoneEventDto) },
-                { X.CallHistoryUpdated, typeof(PhoneEventDto) },
+                { X.CallHistoryUpdated, typeof(CallLogEventDto) },
                 { X.CallStatusChanged, typeof(UserEventDto) },
                 { X.PhoneUserSettingsUpdated, typeof(UserEventDto) }
             };
