@@ -81,7 +81,7 @@ namespace UC.Common.OAuth
             using var response = await client.SendAsync(request);
             var body = await response.Content.ReadAsStringAsync();
             if (!response.IsSuccessStatusCode)
-                throw new UserFriendlyException($"The sign-in was refused ({(int)response.StatusCode}): {body}");
+                throw new UserFriendlyException($"The token request was refused ({(int)response.StatusCode}): {body}");
             return Preferences[path] = JsonConvert.DeserializeObject<AccessToken>(body);
         }
     }

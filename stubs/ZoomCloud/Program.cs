@@ -83,9 +83,9 @@ namespace ZoomCloud
 
             app.Map("/ws", async ctx =>
             {
-                if (TokenUser(ctx) == null)
+                if (!ctx.WebSockets.IsWebSocketRequest || TokenUser(ctx) == null)
                 {
-                    ctx.Response.StatusCode = 401;
+                    ctx.Response.StatusCode = ctx.WebSockets.IsWebSocketRequest ? 401 : 400;
                     return;
                 }
                 using var socket = await ctx.WebSockets.AcceptWebSocketAsync();
