@@ -1,7 +1,8 @@
 // Stand-in for Zoom's cloud: the REST API v2 paths the plug-in calls, the event websocket and the
 // OAuth token endpoint, on 127.0.0.1, serving the JSON data file it is given. Each event POSTed
 // to /events goes to every open socket.
-// Start: dotnet run --project stubs/ZoomCloud -- stubs/ZoomCloud/sample-data.json [URL]
+// Start: dotnet run --project stubs/ZoomCloud -- "$PWD/stubs/ZoomCloud/sample-data.json" [URL]
+// (dotnet run works in the project folder, so give the data file an absolute path.)
 using System.Net.WebSockets;
 using System.Text;
 using System.Text.Json.Nodes;
