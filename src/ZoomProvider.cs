@@ -46,9 +46,8 @@ namespace Device.Zoom
         {
             async Task<UserProfile> Func(AccessToken token)
             {
-                // The client is built from the access token stored in the credentials, not from
-                // the token passed to this callback, and gets no refresher.
-                using var client = new ZoomClient(credentials.AccessToken, null, X.ApiUrl);
+                // The client is built from the token passed to this callback and gets no refresher.
+                using var client = new ZoomClient(token, null, X.ApiUrl);
                 var user = await client.GetUser();
                 var pic = await client.GetPhoneUserSettings();
                 var tel = pic.OutboundCaller.Number;

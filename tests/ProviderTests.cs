@@ -41,11 +41,14 @@ namespace Device.Zoom.Tests
         }
 
         [Fact]
-        public async Task UserProfileJoinsUserAndPhoneSettings()
+        public async Task UserProfileJoinsUserAndPhoneSettingsWithTheFlowsToken()
         {
             var provider = new ZoomProvider();
+            var aliceCreds = await SignIn("alice-code");
+            // The flow has since refreshed the token: the one in the credentials is revoked.
+            await OAuthFlow.RefreshTokenFromPreferences(ZoomProvider.GetOAuthParams(), X.ProviderId);
 
-            var alice = await provider.GetUserProfile(await SignIn("alice-code"));
+            var alice = await provider.GetUserProfile(aliceCreds);
             OAuthFlow.Preferences.Clear();
             var bob = await provider.GetUserProfile(await SignIn("bob-code"));
 
