@@ -130,17 +130,19 @@ namespace Device.Zoom
                     try
                     {
                         // The refresh callback ignores the old token and reads the refresh
-                        // parameters from the saved preferences at ZoomProvider's config path.
+                        // parameters from the saved preferences at ZoomProvider's config path; the
+                        // new token replaces the one in the load info.
                         zoomApiClient = new ZoomClient(LoadInfo.AccessToken,
                             async oldToken =>
-                                await OAuthFlow
+                                LoadInfo.AccessToken = await OAuthFlow
                                     .RefreshTokenFromPreferences(ZoomProvider.GetOAuthParams(), BrandingKeys.PrefZoomConfigPath),
                             X.ApiUrl,
                             HttpClientFactory.Default.CreateHttpClient(CreateHttpClientHandler)
                         );
 
-                        // A REST call with the token runs before the socket opens. An expired or
-                        // rejected token fails here, and the socket is never connected with it.
+                        // A REST call with the token runs before the socket opens. An expired
+                        // token is refreshed here and a rejected one fails here, so the socket is
+                        // never connected with either.
                         await zoomApiClient.GetUser("me");
 
                         // The socket takes the raw token value captured at this point. A later

@@ -42,6 +42,18 @@ namespace Device.Zoom.Tests
         }
 
         [Fact]
+        public async Task ExpiredTokenIsRefreshedBeforeTheSocketOpens()
+        {
+            await SignIn("alice-code");
+
+            var (device, states) = await LoadDevice("expired-token");
+
+            Assert.Equal(new[] { HookState.Connected }, states);
+            Assert.Equal(1, await PostEvent(X.CallStatusChanged, "{}"));
+            await device.Unload();
+        }
+
+        [Fact]
         public async Task MakeCallOpensTheZoomPhoneCallUrl()
         {
             var telephony = (ITelephonyFeature)new ZoomDevice().GetFeature(FeatureType.Telephony);
