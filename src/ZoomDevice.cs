@@ -136,7 +136,7 @@ namespace Device.Zoom
                             async oldToken =>
                                 LoadInfo.AccessToken = await OAuthFlow
                                     .RefreshTokenFromPreferences(ZoomProvider.GetOAuthParams(), BrandingKeys.PrefZoomConfigPath),
-                            X.ApiUrl,
+                            ZoomConstants.ApiUrl,
                             HttpClientFactory.Default.CreateHttpClient(CreateHttpClientHandler)
                         );
 

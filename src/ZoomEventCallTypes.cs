@@ -8,14 +8,14 @@ namespace Device.Zoom
     {
         public const string Outgoing = "phone.caller";
 
-        public const string CallCreated = X.CallRinging;
-        public const string Connecting = X.CallConnected;
-        public const string CallCancelled = X.CallEnded;
-        public const string CallRinging = X.IncomingCallRinging;
-        public const string Answered = X.IncomingCallConnected;
-        public const string CallMissed = X.CallReceived;
-        public const string CallEngaged = X.IncomingCallDisconnected;
-        public const string CallTerminated = X.IncomingCallEnded;
+        public const string CallCreated = ZoomConstants.CallRinging;
+        public const string Connecting = ZoomConstants.CallConnected;
+        public const string CallCancelled = ZoomConstants.CallEnded;
+        public const string CallRinging = ZoomConstants.IncomingCallRinging;
+        public const string Answered = ZoomConstants.IncomingCallConnected;
+        public const string CallMissed = ZoomConstants.CallReceived;
+        public const string CallEngaged = ZoomConstants.IncomingCallDisconnected;
+        public const string CallTerminated = ZoomConstants.IncomingCallEnded;
         public const string CallHold = "phone.callee_hold";
     }
 }

@@ -5,7 +5,7 @@ namespace Device.Zoom
     /// </summary>
     public static class ZoomEventUserTypes
     {
-        public const string Presence = X.CallStatusChanged;
-        public const string Settings = X.PhoneUserSettingsUpdated;
+        public const string Presence = ZoomConstants.CallStatusChanged;
+        public const string Settings = ZoomConstants.PhoneUserSettingsUpdated;
     }
 }

@@ -20,7 +20,7 @@ namespace Device.Zoom
     {
         public const string Tag = "Zoom";
 
-        public string Id => X.PluginId;
+        public string Id => ZoomConstants.PluginId;
 
         public static OAuthParams GetOAuthParams()
         {
@@ -29,15 +29,15 @@ namespace Device.Zoom
             // instead of the default set.
             oauthParams.CustomExchangeTokenParameters = code => new()
             {
-                {X.GrantType, oauthParams.GrantType},
-                {X.Code, code},
-                {X.RedirectUri, oauthParams.RedirectUri}
+                {ZoomConstants.GrantType, oauthParams.GrantType},
+                {ZoomConstants.Code, code},
+                {ZoomConstants.RedirectUri, oauthParams.RedirectUri}
             };
             // The token exchange authenticates the client with HTTP Basic: the base64 of
             // "clientId:clientSecret" is sent after the basic prefix.
             oauthParams.CustomExchangeHeaders = new()
             {
-                {X.Authorization, X.BasicPrefix + (oauthParams.ClientId + X.Colon + oauthParams.ClientSecret).ToBase64()}
+                {ZoomConstants.Authorization, ZoomConstants.BasicPrefix + (oauthParams.ClientId + ZoomConstants.Colon + oauthParams.ClientSecret).ToBase64()}
             };
             return oauthParams;
         }
@@ -47,13 +47,13 @@ namespace Device.Zoom
             async Task<UserProfile> Func(AccessToken token)
             {
                 // The client is built from the token passed to this callback and gets no refresher.
-                using var client = new ZoomClient(token, null, X.ApiUrl);
+                using var client = new ZoomClient(token, null, ZoomConstants.ApiUrl);
                 var user = await client.GetUser();
                 var pic = await client.GetPhoneUserSettings();
                 var tel = pic.OutboundCaller.Number;
                 // With no outbound caller number, the external number falls back to a plus sign
                 // and the country code alone, e.g. "+" and "44" give "+44".
-                if (tel.IsNullOrEmpty()) tel = X.Plus + pic.Country.CountryCode;
+                if (tel.IsNullOrEmpty()) tel = ZoomConstants.Plus + pic.Country.CountryCode;
 
                 return new UserProfile
                 {
@@ -61,19 +61,19 @@ namespace Device.Zoom
                     Department = user.Dept,
                     ExternalTel = tel,
                     InternalTel = pic.ExtensionNumber,
-                    Name = Join(X.Whitespace, user.FirstName, user.LastName),
+                    Name = Join(ZoomConstants.Whitespace, user.FirstName, user.LastName),
                     Email = user.Email
                 };
             }
 
-            return OAuthFlow.ExecuteWithOAuthTokenFromPreferences(Func, GetOAuthParams(), X.ProviderId);
+            return OAuthFlow.ExecuteWithOAuthTokenFromPreferences(Func, GetOAuthParams(), ZoomConstants.ProviderId);
         }
 
         public Task<DeviceProfile[]> GetDeviceProfiles(LoginCredentials creds)
         {
             // Every account maps to exactly one soft device profile that carries the credentials
             // unchanged.
-            return Task.FromResult(new [] { new DeviceProfile(X.ProviderId)
+            return Task.FromResult(new [] { new DeviceProfile(ZoomConstants.ProviderId)
             {
                 Username = creds.Username,
                 Server = creds.Server,
@@ -93,7 +93,7 @@ namespace Device.Zoom
         {
             async Task<LoginCredentials> Func(AccessToken token)
             {
-                using var client = new ZoomClient(token, null, X.ApiUrl);
+                using var client = new ZoomClient(token, null, ZoomConstants.ApiUrl);
                 var user = await client.GetUser();
                 // Any failure to read phone settings is treated as the account having no phone
                 // number, and sign-in is refused with a readable message.
@@ -103,7 +103,7 @@ namespace Device.Zoom
                 }
                 catch
                 {
-                    throw new UserFriendlyException(X.ZoomPhoneNumberNotFound);
+                    throw new UserFriendlyException(ZoomConstants.ZoomPhoneNumberNotFound);
                 }
 
                 // The caller's credentials are cloned, so the instance passed in is not modified.
@@ -113,7 +113,7 @@ namespace Device.Zoom
                 return result;
             }
 
-            return OAuthFlow.ExecuteWithOAuthTokenFromPreferences(Func, GetOAuthParams(), X.ProviderId);
+            return OAuthFlow.ExecuteWithOAuthTokenFromPreferences(Func, GetOAuthParams(), ZoomConstants.ProviderId);
         }
     }
 }

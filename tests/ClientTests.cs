@@ -16,7 +16,7 @@ namespace Device.Zoom.Tests
         [Fact]
         public async Task CallsReadTheirZoomPaths()
         {
-            using var client = new ZoomClient(new AccessToken("alice-token"), null, X.ApiUrl);
+            using var client = new ZoomClient(new AccessToken("alice-token"), null, ZoomConstants.ApiUrl);
 
             Assert.Equal(new[] { "alice@example.com", "bob@example.com", "carol@example.com" },
                 (await client.GetUsers()).Users.Select(u => u.Email));
@@ -31,8 +31,8 @@ namespace Device.Zoom.Tests
         public async Task RejectedTokenThrowsWithoutRefresherAndAfterOneRefresh()
         {
             var refreshes = 0;
-            using var plain = new ZoomClient(new AccessToken("stale"), null, X.ApiUrl);
-            using var refreshing = new ZoomClient(new AccessToken("stale"), _ => Task.FromResult(new AccessToken($"stale-{++refreshes}")), X.ApiUrl);
+            using var plain = new ZoomClient(new AccessToken("stale"), null, ZoomConstants.ApiUrl);
+            using var refreshing = new ZoomClient(new AccessToken("stale"), _ => Task.FromResult(new AccessToken($"stale-{++refreshes}")), ZoomConstants.ApiUrl);
 
             var ex = await Assert.ThrowsAsync<HttpRequestException>(() => plain.GetUser());
             Assert.Equal(HttpStatusCode.Unauthorized, ex.StatusCode);
@@ -46,12 +46,12 @@ namespace Device.Zoom.Tests
             var creds = await SignIn("alice-code");
             var (device, _) = await LoadDevice(creds.AccessToken.Value);
             // Another refresh of the saved pair rotates away the token the device holds.
-            var rotated = await OAuthFlow.RefreshTokenFromPreferences(ZoomProvider.GetOAuthParams(), X.ProviderId);
+            var rotated = await OAuthFlow.RefreshTokenFromPreferences(ZoomProvider.GetOAuthParams(), ZoomConstants.ProviderId);
 
             var peers = await ((IPeerFeature)device.GetFeature(FeatureType.Peer)).FetchPeers();
 
             Assert.Equal(2, peers.Length);
-            Assert.NotSame(rotated, OAuthFlow.Preferences[X.ProviderId]);
+            Assert.NotSame(rotated, OAuthFlow.Preferences[ZoomConstants.ProviderId]);
             await device.Unload();
         }
     }

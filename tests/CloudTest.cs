@@ -45,7 +45,7 @@ namespace Device.Zoom.Tests
         protected static Task<LoginCredentials> SignIn(string code, LoginCredentials creds = null)
         {
             OAuthFlow.AuthorizationCode = code;
-            return new ZoomProvider().ProvideCredentials(creds ?? new LoginCredentials(), X.ProviderId, false);
+            return new ZoomProvider().ProvideCredentials(creds ?? new LoginCredentials(), ZoomConstants.ProviderId, false);
         }
 
         protected static async Task<(ZoomDevice, List<HookState>)> LoadDevice(string token)

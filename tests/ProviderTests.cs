@@ -37,7 +37,7 @@ namespace Device.Zoom.Tests
         {
             var ex = await Assert.ThrowsAsync<UserFriendlyException>(() => SignIn("carol-code"));
 
-            Assert.Equal(X.ZoomPhoneNumberNotFound, ex.Message);
+            Assert.Equal(ZoomConstants.ZoomPhoneNumberNotFound, ex.Message);
         }
 
         [Fact]
@@ -46,7 +46,7 @@ namespace Device.Zoom.Tests
             var provider = new ZoomProvider();
             var aliceCreds = await SignIn("alice-code");
             // The flow has since refreshed the token: the one in the credentials is revoked.
-            await OAuthFlow.RefreshTokenFromPreferences(ZoomProvider.GetOAuthParams(), X.ProviderId);
+            await OAuthFlow.RefreshTokenFromPreferences(ZoomProvider.GetOAuthParams(), ZoomConstants.ProviderId);
 
             var alice = await provider.GetUserProfile(aliceCreds);
             OAuthFlow.Preferences.Clear();
@@ -65,7 +65,7 @@ namespace Device.Zoom.Tests
 
             var profile = (await new ZoomProvider().GetDeviceProfiles(creds)).Single();
 
-            Assert.Equal((X.ProviderId, DeviceClass.ISoftDevice, DeviceType.Zoom), (profile.Id, profile.DeviceClass, profile.DeviceType));
+            Assert.Equal((ZoomConstants.ProviderId, DeviceClass.ISoftDevice, DeviceType.Zoom), (profile.Id, profile.DeviceClass, profile.DeviceType));
             Assert.Equal((creds.Username, creds.Server, creds.Password), (profile.Username, profile.Server, profile.Password));
             Assert.Same(creds.AccessToken, profile.AccessToken);
         }

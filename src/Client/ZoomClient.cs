@@ -47,30 +47,30 @@ namespace Device.Zoom.Client
         /// Builds the bearer authorization header for the token string handed to each request.
         /// </summary>
         private static Dictionary<string, string> GetAuthorizationHeader(string d) => 
-            DictionaryUtils.CreateStringDictionaryAndAdd(X.Authorization, X.BearerPrefix + d);
+            DictionaryUtils.CreateStringDictionaryAndAdd(ZoomConstants.Authorization, ZoomConstants.BearerPrefix + d);
 
         public Task<UsersDto> GetUsers() => ExecuteWithAccessToken(async d =>
-            await _client.GetForResultAs<UsersDto>(BaseUrl + X.GetUsers, GetAuthorizationHeader(d)));
+            await _client.GetForResultAs<UsersDto>(BaseUrl + ZoomConstants.GetUsers, GetAuthorizationHeader(d)));
 
         public Task<PhoneUsersDto> GetPhoneUsers() => ExecuteWithAccessToken(async d =>
-            await _client.GetForResultAs<PhoneUsersDto>(BaseUrl + X.PhoneUsers, GetAuthorizationHeader(d)));
+            await _client.GetForResultAs<PhoneUsersDto>(BaseUrl + ZoomConstants.PhoneUsers, GetAuthorizationHeader(d)));
 
         /// <summary>
         /// The user segment defaults to "me", the account that owns the token; another id or email
         /// can be passed instead.
         /// </summary>
         public Task<CallLogsDto> GetUserCallLogs(string user = "me") => ExecuteWithAccessToken(async d =>
-            await _client.GetForResultAs<CallLogsDto>(BaseUrl + X.PhoneUser + user + X.CallLogs,
+            await _client.GetForResultAs<CallLogsDto>(BaseUrl + ZoomConstants.PhoneUser + user + ZoomConstants.CallLogs,
                 GetAuthorizationHeader(d)));
 
         public Task<UserDto> GetUser(string user = "me") => ExecuteWithAccessToken(async d =>
-            await _client.GetForResultAs<UserDto>(BaseUrl + X.Users + user, GetAuthorizationHeader(d)));
+            await _client.GetForResultAs<UserDto>(BaseUrl + ZoomConstants.Users + user, GetAuthorizationHeader(d)));
 
         public Task<PhoneUserDto> GetPhoneUser(string user = "me") => ExecuteWithAccessToken(async d =>
-            await _client.GetForResultAs<PhoneUserDto>(BaseUrl + X.PhoneUser + user, GetAuthorizationHeader(d)));
+            await _client.GetForResultAs<PhoneUserDto>(BaseUrl + ZoomConstants.PhoneUser + user, GetAuthorizationHeader(d)));
 
         public Task<UserSettingsDto> GetUserSettings(string user = "me") => ExecuteWithAccessToken(async d =>
-            await _client.GetForResultAs<UserSettingsDto>(BaseUrl + X.Users + user + X.Settings, 
+            await _client.GetForResultAs<UserSettingsDto>(BaseUrl + ZoomConstants.Users + user + ZoomConstants.Settings, 
                 GetAuthorizationHeader(d)));
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace Device.Zoom.Client
         /// as d.
         /// </summary>
         public Task<PhoneUserSettingsDto> GetPhoneUserSettings(string user = "me") => ExecuteWithAccessToken(async d =>
-            await _client.GetForResultAs<PhoneUserSettingsDto>(BaseUrl + X.PhoneUser + user + X.Settings, 
+            await _client.GetForResultAs<PhoneUserSettingsDto>(BaseUrl + ZoomConstants.PhoneUser + user + ZoomConstants.Settings, 
                 GetAuthorizationHeader(d)));
 
         public void Dispose()

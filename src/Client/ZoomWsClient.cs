@@ -31,17 +31,17 @@ namespace Device.Zoom.Client
         private static readonly Dictionary<string, Type> Map =
             new(StringComparer.OrdinalIgnoreCase)
             {
-                { X.IncomingCallConnected, typeof(PhoneEventDto) },
-                { X.CallConnected, typeof(PhoneEventDto) },
-                { X.IncomingCallRinging, typeof(PhoneEventDto) },
-                { X.CallRinging, typeof(PhoneEventDto) },
-                { X.IncomingCallDisconnected, typeof(PhoneEventDto) },
-                { X.CallReceived, typeof(PhoneEventDto) },
-                { X.IncomingCallEnded, typeof(PhoneEventDto) },
-                { X.CallEnded, typeof(PhoneEventDto) },
-                { X.CallHistoryUpdated, typeof(CallLogEventDto) },
-                { X.CallStatusChanged, typeof(UserEventDto) },
-                { X.PhoneUserSettingsUpdated, typeof(UserEventDto) }
+                { ZoomConstants.IncomingCallConnected, typeof(PhoneEventDto) },
+                { ZoomConstants.CallConnected, typeof(PhoneEventDto) },
+                { ZoomConstants.IncomingCallRinging, typeof(PhoneEventDto) },
+                { ZoomConstants.CallRinging, typeof(PhoneEventDto) },
+                { ZoomConstants.IncomingCallDisconnected, typeof(PhoneEventDto) },
+                { ZoomConstants.CallReceived, typeof(PhoneEventDto) },
+                { ZoomConstants.IncomingCallEnded, typeof(PhoneEventDto) },
+                { ZoomConstants.CallEnded, typeof(PhoneEventDto) },
+                { ZoomConstants.CallHistoryUpdated, typeof(CallLogEventDto) },
+                { ZoomConstants.CallStatusChanged, typeof(UserEventDto) },
+                { ZoomConstants.PhoneUserSettingsUpdated, typeof(UserEventDto) }
             };
 
         public ZoomWsClient(string accessToken, string url, Action<string> received = null)
@@ -52,7 +52,7 @@ namespace Device.Zoom.Client
                 () =>
                 {
                     var cl = new ClientWebSocket();
-                    cl.Options.SetRequestHeader(X.Authorization, X.BearerPrefix + accessToken);
+                    cl.Options.SetRequestHeader(ZoomConstants.Authorization, ZoomConstants.BearerPrefix + accessToken);
                     return cl;
                 })
             {
@@ -70,7 +70,7 @@ namespace Device.Zoom.Client
         private void HandleMessage(string text)
         {
             var jo = JObject.Parse(text);
-            var ev = jo.Value<string>(X.Event);
+            var ev = jo.Value<string>(ZoomConstants.Event);
             // Messages without an event field are ignored silently, but unknown event names are
             // logged.
             if (ev == null) return;
@@ -78,7 +78,7 @@ namespace Device.Zoom.Client
             var t = Map.GetValueOrDefault(ev);
             if (null == t)
             {
-                Logger.Warning(X.UnmappedEvent + ev, X.Device, X.LogTag);
+                Logger.Warning(ZoomConstants.UnmappedEvent + ev, ZoomConstants.Device, ZoomConstants.LogTag);
                 return;
             }
 
@@ -104,7 +104,7 @@ namespace Device.Zoom.Client
         public Task Disconnect()
         {
             // A normal closure status is sent; this completes at once when there is no socket.
-            return _client?.Stop(WebSocketCloseStatus.NormalClosure, X.Requested) ?? Task.CompletedTask;
+            return _client?.Stop(WebSocketCloseStatus.NormalClosure, ZoomConstants.Requested) ?? Task.CompletedTask;
         }
     }
 }

@@ -6,7 +6,7 @@ namespace Device.Zoom
     /// The plug-in's constants: Zoom's REST paths, header and form field names, event names, and
     /// the texts it logs or shows.
     /// </summary>
-    public static class X
+    public static class ZoomConstants
     {
         public const string PluginId = "Device.Zoom";
         public const string ProviderId = "Zoom";
