@@ -42,11 +42,11 @@ namespace Device.Zoom
         public const string CallEnded = "phone.caller_ended";
         public const string IncomingCallRinging = "phone.callee_ringing";
         public const string IncomingCallConnected = "phone.callee_answered";
-        public const string CallReceived = "phone.callee_missed";
+        public const string IncomingCallMissed = "phone.callee_missed";
         public const string IncomingCallDisconnected = "phone.callee_rejected";
         public const string IncomingCallEnded = "phone.callee_ended";
         public const string CallHistoryUpdated = "phone.callee_call_log_completed";
-        public const string CallStatusChanged = "user.presence_status_updated";
+        public const string PresenceStatusUpdated = "user.presence_status_updated";
         public const string PhoneUserSettingsUpdated = "user.settings_updated";
 
         public const string UnmappedEvent = "Unmapped event: ";

@@ -13,7 +13,7 @@ namespace Device.Zoom
         public const string CallCancelled = ZoomConstants.CallEnded;
         public const string CallRinging = ZoomConstants.IncomingCallRinging;
         public const string Answered = ZoomConstants.IncomingCallConnected;
-        public const string CallMissed = ZoomConstants.CallReceived;
+        public const string CallMissed = ZoomConstants.IncomingCallMissed;
         public const string CallEngaged = ZoomConstants.IncomingCallDisconnected;
         public const string CallTerminated = ZoomConstants.IncomingCallEnded;
         public const string CallHold = "phone.callee_hold";

@@ -5,7 +5,7 @@ namespace Device.Zoom
     /// </summary>
     public static class ZoomEventUserTypes
     {
-        public const string Presence = ZoomConstants.CallStatusChanged;
+        public const string Presence = ZoomConstants.PresenceStatusUpdated;
         public const string Settings = ZoomConstants.PhoneUserSettingsUpdated;
     }
 }

@@ -20,12 +20,12 @@ namespace Device.Zoom.Tests
             Assert.Equal(new[] { HookState.Connected }, states);
             Assert.Equal(("101", "Alice Archer", "+14155550101"),
                 (device.OwnerContactInt.Info.Tel, device.OwnerContactInt.Info.DisplayName, device.OwnerContactExt.Info.Tel));
-            Assert.Equal(1, await PostEvent(ZoomConstants.CallStatusChanged, "{}"));
+            Assert.Equal(1, await PostEvent(ZoomConstants.PresenceStatusUpdated, "{}"));
 
             await device.Unload();
 
             Assert.Equal(HookState.Unloaded, states.Last());
-            Assert.Equal(0, await PostEvent(ZoomConstants.CallStatusChanged, "{}"));
+            Assert.Equal(0, await PostEvent(ZoomConstants.PresenceStatusUpdated, "{}"));
         }
 
         [Fact]
@@ -34,7 +34,7 @@ namespace Device.Zoom.Tests
             var (device, states) = await LoadDevice("expired-token");
 
             Assert.Equal(new[] { HookState.Error }, states);
-            Assert.Equal(0, await PostEvent(ZoomConstants.CallStatusChanged, "{}"));
+            Assert.Equal(0, await PostEvent(ZoomConstants.PresenceStatusUpdated, "{}"));
             await Assert.ThrowsAsync<InvalidOperationException>(
                 ((IPeerFeature)device.GetFeature(FeatureType.Peer)).FetchPeers);
             await Assert.ThrowsAsync<InvalidOperationException>(
@@ -49,7 +49,7 @@ namespace Device.Zoom.Tests
             var (device, states) = await LoadDevice("expired-token");
 
             Assert.Equal(new[] { HookState.Connected }, states);
-            Assert.Equal(1, await PostEvent(ZoomConstants.CallStatusChanged, "{}"));
+            Assert.Equal(1, await PostEvent(ZoomConstants.PresenceStatusUpdated, "{}"));
             await device.Unload();
         }
 
@@ -82,7 +82,7 @@ namespace Device.Zoom.Tests
 
             // None of these touches the call, and the socket goes on delivering after each.
             await PostEvent("phone.unknown_event");
-            await PostEvent(ZoomConstants.CallStatusChanged, """{"id": "u-bob", "presence_status": "Away"}""");
+            await PostEvent(ZoomConstants.PresenceStatusUpdated, """{"id": "u-bob", "presence_status": "Away"}""");
             await PostEvent(ZoomConstants.CallHistoryUpdated, """{"user_id": "u-alice", "call_logs": [{"id": "log-9", "duration": 3}]}""");
             await PostEvent(connected);
             await Until(() => call.State == CallState.Connected);

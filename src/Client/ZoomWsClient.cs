@@ -36,11 +36,11 @@ namespace Device.Zoom.Client
                 { ZoomConstants.IncomingCallRinging, typeof(PhoneEventDto) },
                 { ZoomConstants.CallRinging, typeof(PhoneEventDto) },
                 { ZoomConstants.IncomingCallDisconnected, typeof(PhoneEventDto) },
-                { ZoomConstants.CallReceived, typeof(PhoneEventDto) },
+                { ZoomConstants.IncomingCallMissed, typeof(PhoneEventDto) },
                 { ZoomConstants.IncomingCallEnded, typeof(PhoneEventDto) },
                 { ZoomConstants.CallEnded, typeof(PhoneEventDto) },
                 { ZoomConstants.CallHistoryUpdated, typeof(CallLogEventDto) },
-                { ZoomConstants.CallStatusChanged, typeof(UserEventDto) },
+                { ZoomConstants.PresenceStatusUpdated, typeof(UserEventDto) },
                 { ZoomConstants.PhoneUserSettingsUpdated, typeof(UserEventDto) }
             };
 
