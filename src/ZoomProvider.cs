@@ -49,18 +49,18 @@ namespace Device.Zoom
                 // The client is built from the token passed to this callback and gets no refresher.
                 using var client = new ZoomClient(token, null, ZoomConstants.ApiUrl);
                 var user = await client.GetUser();
-                var pic = await client.GetPhoneUserSettings();
-                var tel = pic.OutboundCaller.Number;
+                var phoneSettings = await client.GetPhoneUserSettings();
+                var tel = phoneSettings.OutboundCaller.Number;
                 // With no outbound caller number, the external number falls back to a plus sign
                 // and the country code alone, e.g. "+" and "44" give "+44".
-                if (tel.IsNullOrEmpty()) tel = ZoomConstants.Plus + pic.Country.CountryCode;
+                if (tel.IsNullOrEmpty()) tel = ZoomConstants.Plus + phoneSettings.Country.CountryCode;
 
                 return new UserProfile
                 {
                     UserId = user.AccountId,
                     Department = user.Dept,
                     ExternalTel = tel,
-                    InternalTel = pic.ExtensionNumber,
+                    InternalTel = phoneSettings.ExtensionNumber,
                     Name = Join(ZoomConstants.Whitespace, user.FirstName, user.LastName),
                     Email = user.Email
                 };

@@ -46,40 +46,40 @@ namespace Device.Zoom.Client
         /// <summary>
         /// Builds the bearer authorization header for the token string handed to each request.
         /// </summary>
-        private static Dictionary<string, string> GetAuthorizationHeader(string d) => 
-            DictionaryUtils.CreateStringDictionaryAndAdd(ZoomConstants.Authorization, ZoomConstants.BearerPrefix + d);
+        private static Dictionary<string, string> GetAuthorizationHeader(string token) => 
+            DictionaryUtils.CreateStringDictionaryAndAdd(ZoomConstants.Authorization, ZoomConstants.BearerPrefix + token);
 
-        public Task<UsersDto> GetUsers() => ExecuteWithAccessToken(async d =>
-            await _client.GetForResultAs<UsersDto>(BaseUrl + ZoomConstants.GetUsers, GetAuthorizationHeader(d)));
+        public Task<UsersDto> GetUsers() => ExecuteWithAccessToken(async token =>
+            await _client.GetForResultAs<UsersDto>(BaseUrl + ZoomConstants.GetUsers, GetAuthorizationHeader(token)));
 
-        public Task<PhoneUsersDto> GetPhoneUsers() => ExecuteWithAccessToken(async d =>
-            await _client.GetForResultAs<PhoneUsersDto>(BaseUrl + ZoomConstants.PhoneUsers, GetAuthorizationHeader(d)));
+        public Task<PhoneUsersDto> GetPhoneUsers() => ExecuteWithAccessToken(async token =>
+            await _client.GetForResultAs<PhoneUsersDto>(BaseUrl + ZoomConstants.PhoneUsers, GetAuthorizationHeader(token)));
 
         /// <summary>
         /// The user segment defaults to "me", the account that owns the token; another id or email
         /// can be passed instead.
         /// </summary>
-        public Task<CallLogsDto> GetUserCallLogs(string user = "me") => ExecuteWithAccessToken(async d =>
+        public Task<CallLogsDto> GetUserCallLogs(string user = "me") => ExecuteWithAccessToken(async token =>
             await _client.GetForResultAs<CallLogsDto>(BaseUrl + ZoomConstants.PhoneUser + user + ZoomConstants.CallLogs,
-                GetAuthorizationHeader(d)));
+                GetAuthorizationHeader(token)));
 
-        public Task<UserDto> GetUser(string user = "me") => ExecuteWithAccessToken(async d =>
-            await _client.GetForResultAs<UserDto>(BaseUrl + ZoomConstants.Users + user, GetAuthorizationHeader(d)));
+        public Task<UserDto> GetUser(string user = "me") => ExecuteWithAccessToken(async token =>
+            await _client.GetForResultAs<UserDto>(BaseUrl + ZoomConstants.Users + user, GetAuthorizationHeader(token)));
 
-        public Task<PhoneUserDto> GetPhoneUser(string user = "me") => ExecuteWithAccessToken(async d =>
-            await _client.GetForResultAs<PhoneUserDto>(BaseUrl + ZoomConstants.PhoneUser + user, GetAuthorizationHeader(d)));
+        public Task<PhoneUserDto> GetPhoneUser(string user = "me") => ExecuteWithAccessToken(async token =>
+            await _client.GetForResultAs<PhoneUserDto>(BaseUrl + ZoomConstants.PhoneUser + user, GetAuthorizationHeader(token)));
 
-        public Task<UserSettingsDto> GetUserSettings(string user = "me") => ExecuteWithAccessToken(async d =>
+        public Task<UserSettingsDto> GetUserSettings(string user = "me") => ExecuteWithAccessToken(async token =>
             await _client.GetForResultAs<UserSettingsDto>(BaseUrl + ZoomConstants.Users + user + ZoomConstants.Settings, 
-                GetAuthorizationHeader(d)));
+                GetAuthorizationHeader(token)));
 
         /// <summary>
         /// All requests go through ExecuteWithAccessToken, which supplies the current token string
-        /// as d.
+        /// as token.
         /// </summary>
-        public Task<PhoneUserSettingsDto> GetPhoneUserSettings(string user = "me") => ExecuteWithAccessToken(async d =>
+        public Task<PhoneUserSettingsDto> GetPhoneUserSettings(string user = "me") => ExecuteWithAccessToken(async token =>
             await _client.GetForResultAs<PhoneUserSettingsDto>(BaseUrl + ZoomConstants.PhoneUser + user + ZoomConstants.Settings, 
-                GetAuthorizationHeader(d)));
+                GetAuthorizationHeader(token)));
 
         public void Dispose()
         {
