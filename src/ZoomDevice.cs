@@ -348,10 +348,9 @@ namespace Device.Zoom
                     return;
                 }
 
-                // Direction is taken from the first 12 characters of the event name, so this only
-                // matches if ZoomEventCallTypes.Outgoing is exactly 12 characters long. Any event
-                // whose name does not start with it is treated as inbound.
-                var isOutgoing = e.Event.Left(12) == ZoomEventCallTypes.Outgoing;
+                // Direction is taken from the start of the event name. Any event whose name does
+                // not start with ZoomEventCallTypes.Outgoing is treated as inbound.
+                var isOutgoing = e.Event.Left(ZoomEventCallTypes.Outgoing.Length) == ZoomEventCallTypes.Outgoing;
 
                 // Outbound calls show the owner's external phone number as caller and the
                 // colleague's extension as callee. Inbound calls swap the two fields, so each side

@@ -1,7 +1,7 @@
 namespace Device.Zoom
 {
     /// <summary>
-    /// Zoom's phone events as the call table names them. Outgoing is the 12-character prefix that
+    /// Zoom's phone events as the call table names them. Outgoing is the prefix that
     /// every event of the calling side starts with.
     /// </summary>
     public static class ZoomEventCallTypes
